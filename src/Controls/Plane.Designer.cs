@@ -1,0 +1,44 @@
+namespace MetaPlanes.Controls {
+    partial class Plane {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing) {
+            if ( disposing && (components != null) ) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent() {
+            this.SuspendLayout();
+            // 
+            // Plane
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.DoubleBuffered = true;
+            this.Name = "Plane";
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.Plane_Paint);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Plane_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Plane_MouseMove);
+            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Plane_MouseUp);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

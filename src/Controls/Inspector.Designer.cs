@@ -363,7 +363,7 @@ namespace MetaPlanes.Controls
         {
             foreach (MPComboBox comboBox in m_mappingComboBoxes)
             {
-                if (comboBox.Visible && comboBox.Name == mapping)
+                if (m_mappingsPerMode[m_selectedMode].Contains(comboBox.Name) && comboBox.Name == mapping)
                 {
                     return true;
                 }

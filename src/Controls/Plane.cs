@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Windows.Forms;
-using MetaPlanes.API;
 using MetaPlanes.Properties;
 using static MetaPlanes.MainForm;
 
@@ -138,7 +137,7 @@ namespace MetaPlanes.Controls {
                 normX           = MathUtils.Clamp(normX, 0f, 1f);
                 normY           = MathUtils.Clamp(normY, 0f, 1f);
 
-                m_newPoint      = new PointF(normX, normY);
+                UpdateDot(normX, normY);
                 Globals.MainForm.TriggerPlay();
                 m_bDrawing = true;
                 this.Refresh();

@@ -174,6 +174,15 @@ namespace MetaPlanes.Tests
 
         public void Answer(Func<Form, bool> match, Action<Form> answer)
         {
+            WhenOpen(match, form => { Seen = form; answer(form); });
+        }
+
+        /// <summary>
+        /// Acts once on the first visible form that matches, from a timer that runs inside any
+        /// modal loop on this thread; stop the timer returned if the form may never come.
+        /// </summary>
+        public static Timer WhenOpen(Func<Form, bool> match, Action<Form> act)
+        {
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += (sender, e) =>
@@ -182,10 +191,10 @@ namespace MetaPlanes.Tests
                 if (form == null)
                     return;
                 timer.Stop();
-                Seen = form;
-                answer(form);
+                act(form);
             };
             timer.Start();
+            return timer;
         }
 
         public void AnswerMessage(string button)

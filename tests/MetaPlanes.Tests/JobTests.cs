@@ -33,18 +33,11 @@ namespace MetaPlanes.Tests
         static void RunProgram(Action<MainForm> whileUp)
         {
             Globals.MainForm = null;
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += (sender, e) =>
+            Timer timer = App.WhenOpen(f => f == Globals.MainForm && Globals.MainForm.Planes != null, form =>
             {
-                MainForm form = Globals.MainForm;
-                if (form == null || form.Planes == null || !form.Visible)
-                    return;
-                timer.Stop();
-                whileUp(form);
+                whileUp((MainForm)form);
                 form.Close();
-            };
-            timer.Start();
+            });
             typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
             timer.Stop();
         }

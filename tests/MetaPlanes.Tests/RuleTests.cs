@@ -151,18 +151,11 @@ namespace MetaPlanes.Tests
             string message = null;
             try
             {
-                Timer timer = new Timer();
-                timer.Interval = 50;
-                timer.Tick += (sender, e) =>
+                App.WhenOpen(f => f.GetType().Name == "MessageBoxForm", box =>
                 {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    if (box == null)
-                        return;
-                    timer.Stop();
                     message = App.Field<string>(box, "msgbox_text");
                     box.Close();
-                };
-                timer.Start();
+                });
                 Globals.MainForm = null;
                 typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
             }

@@ -49,6 +49,7 @@ namespace MetaPlanes
             }
             catch(Exception)
             {
+                m_client.Dispose();
                 MessageBox.Show("Could not connect to GameSynth.\n" +
                         "Make sure that the tool is running and that the API settings are:\n" +
                         "  - IP Address: " + IP_ADDRESS + "\n" +
@@ -79,7 +80,7 @@ namespace MetaPlanes
         /// </summary>
         public void SendCommand(string command)
         {
-            byte[] bytes = Encoding.Default.GetBytes(command);
+            byte[] bytes = Encoding.UTF8.GetBytes(command);
             Array.Resize(ref bytes, bytes.Length + 1);
             bytes[bytes.Length - 1] = 13;
             command = Encoding.UTF8.GetString(bytes);

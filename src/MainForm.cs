@@ -273,11 +273,13 @@ namespace MetaPlanes
                 g.FillRectangle(backBrush, titleRect);
 
             // title bar dividing line
-            g.DrawLine(new Pen(Colors.TitleLine, 1), new Point(218, 15), new Point(218, 47));
+            using (Pen linePen = new Pen(Colors.TitleLine, 1))
+                g.DrawLine(linePen, new Point(218, 15), new Point(218, 47));
 
             // outer rectangle
             Rectangle formRect = new Rectangle(0, 0, Width - 1, Height - 1);
-            g.DrawRectangle(new Pen(Colors.MainformTitlebar, 1), formRect);
+            using (Pen borderPen = new Pen(Colors.MainformTitlebar, 1))
+                g.DrawRectangle(borderPen, formRect);
         }
 
         #endregion
@@ -327,9 +329,8 @@ namespace MetaPlanes
             dialog.Filter = "MetaPlanes Files (*.mpf)|*.mpf";
             dialog.FilterIndex = 0;
             dialog.Title = "Select the file to load";
-            // When no folder has been used yet, this falls back to the enum name of
-            // SpecialFolder.Personal rather than a resolved path.
-            dialog.InitialDirectory = m_lastOpenFolder == "" ? Environment.SpecialFolder.Personal.ToString() : m_lastOpenFolder;
+            // When no folder has been used yet, this falls back to the documents folder.
+            dialog.InitialDirectory = m_lastOpenFolder == "" ? Environment.GetFolderPath(Environment.SpecialFolder.Personal) : m_lastOpenFolder;
             dialog.CheckFileExists = true;
             dialog.Multiselect = false;
 
@@ -443,7 +444,7 @@ namespace MetaPlanes
             dialog.Filter = "MetaPlanes Files (*.mpf)|*.mpf";
             dialog.FilterIndex = 0;
             dialog.Title = "Select the file to save";
-            dialog.InitialDirectory = m_lastSaveFolder == "" ? Environment.SpecialFolder.Personal.ToString() : m_lastSaveFolder;
+            dialog.InitialDirectory = m_lastSaveFolder == "" ? Environment.GetFolderPath(Environment.SpecialFolder.Personal) : m_lastSaveFolder;
             dialog.OverwritePrompt = true;
 
             if (dialog.ShowDialog(this) != DialogResult.OK)

@@ -201,8 +201,8 @@ namespace MetaPlanes.Controls
                 {
                     m_mappingLabels[i].Location = new Point(0, y);
                     m_mappingComboBoxes[i].Location = new Point(LABEL_WIDTH + 10, y - 1);
-                    m_mappingLabels[i].Visible = true;
-                    m_mappingComboBoxes[i].Visible = true;
+                    m_mappingLabels[i].Visible = m_btnControl.IsPushed;
+                    m_mappingComboBoxes[i].Visible = m_btnControl.IsPushed;
                     y += 30;
                 }
                 else

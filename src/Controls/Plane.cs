@@ -121,7 +121,8 @@ namespace MetaPlanes.Controls {
             // rectangle is offset by half the dot size to center the dot on the point.
             RectangleF rect     = new RectangleF(m_newPoint.X * this.Width - DOT_SIZE / 2, (1 - m_newPoint.Y) * this.Height - DOT_SIZE / 2, DOT_SIZE, DOT_SIZE);
             Color color         = m_automation == PlaneAuto.None ? Colors.DotColor[m_ID] : Colors.DotColorAuto;        // change color if in auto mode
-            g.FillEllipse(new SolidBrush(color), rect);
+            using ( SolidBrush brush = new SolidBrush(color) )
+                g.FillEllipse(brush, rect);
         }
 
         private void Plane_MouseDown(Object sender, MouseEventArgs e) {

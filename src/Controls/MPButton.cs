@@ -33,6 +33,7 @@ namespace MetaPlanes.Controls
         private State m_state = State.Normal;
         private bool m_bPushed = false;
         private string m_pictureName = "";
+        private Bitmap[] m_pictures = new Bitmap[3];
         private ButtonDelegate m_onClick;
         private ButtonDelegate m_onRelease;
 
@@ -76,7 +77,12 @@ namespace MetaPlanes.Controls
             }
             set
             {
+                // the three state pictures are loaded once, not on every paint
                 m_pictureName = value;
+                foreach (State state in System.Enum.GetValues(typeof(State)))
+                {
+                    m_pictures[(int)state] = (Bitmap)Properties.Resources.ResourceManager.GetObject("MP_" + m_pictureName + "_BTN_" + state.ToString().ToUpper());
+                }
                 Invalidate();
             }
         }
@@ -109,7 +115,7 @@ namespace MetaPlanes.Controls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Bitmap picture = (Bitmap)Properties.Resources.ResourceManager.GetObject("MP_" + m_pictureName + "_BTN_" + m_state.ToString().ToUpper());
+            Bitmap picture = m_pictures[(int)m_state];
             if (picture != null)
             {
                 e.Graphics.DrawImage(picture, ClientRectangle);

@@ -13,12 +13,18 @@ namespace MetaPlanes.Controls
         public delegate void ComboDelegate(MPComboBox comboBox);
 
         private static readonly int COMBO_HEIGHT = 22;
+        // the pictures are loaded once for all combo boxes, not on every paint
+        private static readonly Bitmap m_bmpLeft = Resources.MP_COMBO_LEFT_NORMAL;
+        private static readonly Bitmap m_bmpRight = Resources.MP_COMBO_RIGHT_NORMAL;
+        private static readonly Bitmap m_bmpArrowNormal = Resources.MP_COMBO_ARROW_NORMAL;
+        private static readonly Bitmap m_bmpArrowHover = Resources.MP_COMBO_ARROW_HOVER;
+        private static readonly Bitmap m_bmpArrowSelected = Resources.MP_COMBO_ARROW_SELECTED;
 
         #region Attributes
 
         private List<string> m_items;
         private int m_selectedIndex = 0;
-        private string m_arrowState = "NORMAL";
+        private Bitmap m_arrow = m_bmpArrowNormal;
         private ComboDelegate m_valueChanged;
         private ContextMenuStrip m_dropDown = new ContextMenuStrip();
 
@@ -65,7 +71,7 @@ namespace MetaPlanes.Controls
             Location = location;
             Size = new Size(width, COMBO_HEIGHT);
             m_valueChanged = valueChanged;
-            m_dropDown.Closed += (sender, e) => SetArrowState("NORMAL");
+            m_dropDown.Closed += (sender, e) => SetArrow(m_bmpArrowNormal);
         }
 
         #endregion
@@ -75,9 +81,9 @@ namespace MetaPlanes.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Bitmap left = Resources.MP_COMBO_LEFT_NORMAL;
-            Bitmap right = Resources.MP_COMBO_RIGHT_NORMAL;
-            Bitmap arrow = (Bitmap)Resources.ResourceManager.GetObject("MP_COMBO_ARROW_" + m_arrowState);
+            Bitmap left = m_bmpLeft;
+            Bitmap right = m_bmpRight;
+            Bitmap arrow = m_arrow;
             int arrowX = Width - right.Width - arrow.Width;
 
             // the left picture is stretched under the text, the right one closes the box
@@ -96,14 +102,14 @@ namespace MetaPlanes.Controls
         protected override void OnMouseEnter(System.EventArgs e)
         {
             base.OnMouseEnter(e);
-            SetArrowState("HOVER");
+            SetArrow(m_bmpArrowHover);
         }
 
         protected override void OnMouseLeave(System.EventArgs e)
         {
             base.OnMouseLeave(e);
             if (!m_dropDown.Visible)
-                SetArrowState("NORMAL");
+                SetArrow(m_bmpArrowNormal);
         }
 
         /// <summary>
@@ -124,7 +130,7 @@ namespace MetaPlanes.Controls
                 item.Click += (sender, args) => PickItem(index);
                 m_dropDown.Items.Add(item);
             }
-            SetArrowState("SELECTED");
+            SetArrow(m_bmpArrowSelected);
             m_dropDown.Show(this, new Point(0, Height));
         }
 
@@ -136,9 +142,9 @@ namespace MetaPlanes.Controls
                 m_valueChanged(this);
         }
 
-        private void SetArrowState(string state)
+        private void SetArrow(Bitmap arrow)
         {
-            m_arrowState = state;
+            m_arrow = arrow;
             Invalidate();
         }
 

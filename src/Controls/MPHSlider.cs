@@ -13,13 +13,19 @@ namespace MetaPlanes.Controls
         public delegate void SliderDelegate(MPHSlider slider);
 
         private static readonly int SLIDER_HEIGHT = 22;
+        // the pictures are loaded once for all sliders, not on every paint or move
+        private static readonly Bitmap m_bmpLeft = Resources.MP_SLIDER_LEFT_NORMAL;
+        private static readonly Bitmap m_bmpRight = Resources.MP_SLIDER_RIGHT_NORMAL;
+        private static readonly Bitmap m_bmpKnobNormal = Resources.MP_KNOB_NORMAL;
+        private static readonly Bitmap m_bmpKnobHover = Resources.MP_KNOB_HOVER;
+        private static readonly Bitmap m_bmpKnobSelected = Resources.MP_KNOB_SELECTED;
 
         #region Attributes
 
         private float m_minimum;
         private float m_maximum;
         private float m_value;
-        private string m_knobState = "NORMAL";
+        private Bitmap m_knob = m_bmpKnobNormal;
         private bool m_bDragging = false;
         private SliderDelegate m_valueChanged;
 
@@ -71,9 +77,9 @@ namespace MetaPlanes.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Bitmap left = Resources.MP_SLIDER_LEFT_NORMAL;
-            Bitmap right = Resources.MP_SLIDER_RIGHT_NORMAL;
-            Bitmap knob = (Bitmap)Resources.ResourceManager.GetObject("MP_KNOB_" + m_knobState);
+            Bitmap left = m_bmpLeft;
+            Bitmap right = m_bmpRight;
+            Bitmap knob = m_knob;
             int knobX = KnobLeft(knob.Width);
             int trackY = (Height - left.Height) / 2;
 
@@ -85,14 +91,14 @@ namespace MetaPlanes.Controls
         protected override void OnMouseEnter(System.EventArgs e)
         {
             base.OnMouseEnter(e);
-            SetKnobState(m_bDragging ? "SELECTED" : "HOVER");
+            SetKnob(m_bDragging ? m_bmpKnobSelected : m_bmpKnobHover);
         }
 
         protected override void OnMouseLeave(System.EventArgs e)
         {
             base.OnMouseLeave(e);
             if (!m_bDragging)
-                SetKnobState("NORMAL");
+                SetKnob(m_bmpKnobNormal);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -102,7 +108,7 @@ namespace MetaPlanes.Controls
                 return;
 
             m_bDragging = true;
-            SetKnobState("SELECTED");
+            SetKnob(m_bmpKnobSelected);
             MoveTo(e.X);
         }
 
@@ -120,7 +126,7 @@ namespace MetaPlanes.Controls
                 return;
 
             m_bDragging = false;
-            SetKnobState(ClientRectangle.Contains(e.Location) ? "HOVER" : "NORMAL");
+            SetKnob(ClientRectangle.Contains(e.Location) ? m_bmpKnobHover : m_bmpKnobNormal);
         }
 
         #endregion
@@ -138,16 +144,16 @@ namespace MetaPlanes.Controls
         /// </summary>
         private void MoveTo(int x)
         {
-            int knobWidth = Resources.MP_KNOB_NORMAL.Width;
+            int knobWidth = m_bmpKnobNormal.Width;
             float ratio = MathUtils.Clamp((float)(x - knobWidth / 2) / (Width - knobWidth), 0f, 1f);
             Value = m_minimum + ratio * (m_maximum - m_minimum);
             if (m_valueChanged != null)
                 m_valueChanged(this);
         }
 
-        private void SetKnobState(string state)
+        private void SetKnob(Bitmap knob)
         {
-            m_knobState = state;
+            m_knob = knob;
             Invalidate();
         }
 

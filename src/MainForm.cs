@@ -619,7 +619,7 @@ namespace MetaPlanes
                         // Running on the UI thread
                         foreach (Plane plane in m_planes)
                         {
-                            plane.UpateAutomation(time);
+                            plane.UpdateAutomation(time);
                         }
                     }));
                 }

@@ -215,7 +215,7 @@ namespace MetaPlanes.Controls {
         public void StopAutomation() {
         }
 
-        public void UpateAutomation(double time) {
+        public void UpdateAutomation(double time) {
             if ( m_automation == PlaneAuto.None ) return;
             float freqChange    = (101 - Globals.MainForm.Inspectors[m_ID].AutomationParameters["Frequency"]);
             float randomness    = Globals.MainForm.Inspectors[m_ID].AutomationParameters["Random"];

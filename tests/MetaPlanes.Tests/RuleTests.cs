@@ -97,7 +97,7 @@ namespace MetaPlanes.Tests
                     app.Plane(0).StartAutomation();
                     for (double time = 0; time > -20; time -= 0.37)
                     {
-                        app.Plane(0).UpateAutomation(time);
+                        app.Plane(0).UpdateAutomation(time);
                         Assert.InRange(app.Plane(0).DotPosition.X, 0f, 1f);
                         Assert.InRange(app.Plane(0).DotPosition.Y, 0f, 1f);
                     }

@@ -174,19 +174,18 @@ namespace MetaPlanes.Controls {
         }
 
         protected override Boolean ProcessCmdKey(ref Message msg, Keys keyData) {
-            Boolean bShift  = (keyData & Keys.Control) != 0;
+            Boolean bControl = (keyData & Keys.Control) != 0;
             UInt16 numData  = (UInt16)keyData;
-            // Keys 97 to 105 are NumPad1 to NumPad9. Casting to UInt16 drops the modifier bits, so
-            // a modified key still matches. The keypad layout maps onto the square: NumPad1 gives
-            // number 0, which is (0, 0) at the bottom left. NumPad5 gives 4, which is (0.5, 0.5).
-            // NumPad9 gives 8, which is (1, 1).
-            if (numData >= 97 && numData <= 105) {
-                int number  = numData - 97;
+            // Casting to UInt16 drops the modifier bits, so a modified key still matches. The
+            // keypad layout maps onto the square: NumPad1 gives number 0, which is (0, 0) at the
+            // bottom left. NumPad5 gives 4, which is (0.5, 0.5). NumPad9 gives 8, which is (1, 1).
+            if (numData >= (UInt16)Keys.NumPad1 && numData <= (UInt16)Keys.NumPad9) {
+                int number  = numData - (UInt16)Keys.NumPad1;
                 var x       = number % 3;
-                var y       = (int)(number / 3f);
+                var y       = number / 3;
                 // With the Control modifier held, every plane jumps to the same point, not just
                 // this one.
-                if (bShift) {
+                if (bControl) {
                     var planes  = Globals.MainForm.Planes;
                     foreach (var plane in planes) {
                         plane.UpdateDot(x * 0.5f, y * 0.5f);

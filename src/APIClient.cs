@@ -82,7 +82,7 @@ namespace MetaPlanes
         {
             byte[] bytes = Encoding.UTF8.GetBytes(command);
             Array.Resize(ref bytes, bytes.Length + 1);
-            bytes[bytes.Length - 1] = 13;
+            bytes[bytes.Length - 1] = DELIMITER;
             command = Encoding.UTF8.GetString(bytes);
 
             try

@@ -364,10 +364,10 @@ namespace MetaPlanes
                     m_planes[planeIndex].Mode = (Plane.PlaneMode)Enum.Parse(typeof(Plane.PlaneMode), modeString);
 
                     // load the API parameters
-                    List<string> values = new List<string>(m_inspectors[planeIndex].Mappings.Keys);
+                    List<string> keys = new List<string>(m_inspectors[planeIndex].Mappings.Keys);
                     // Element names are the mapping keys with spaces removed, matching how
                     // SaveSession writes them.
-                    foreach (string key in values)
+                    foreach (string key in keys)
                     {
                         string keyNoSpace = key.Replace(" ", "");
                         string parameter = plane.SelectSingleNode(keyNoSpace).Attributes["value"].Value;
@@ -375,7 +375,7 @@ namespace MetaPlanes
                         // MetaParameter, so loading depends on the patch selected beforehand.
                         if (Globals.APIClient.MetaParameters.Contains(parameter))
                         {
-                            m_inspectors[planeIndex].Mappings[key] = plane.SelectSingleNode(keyNoSpace).Attributes["value"].Value;
+                            m_inspectors[planeIndex].Mappings[key] = parameter;
                         }
                         else
                         {
@@ -404,7 +404,6 @@ namespace MetaPlanes
                     {
                         string keyNoSpace = key.Replace(" ", "");
                         XmlNode node = plane.SelectSingleNode(keyNoSpace);
-                        string value = node.Attributes["value"].Value;
                         float newValue = Convert.ToSingle(node.Attributes["value"].Value, CultureInfo.InvariantCulture);
                         m_inspectors[planeIndex].AutomationParameters[key] = newValue;
                     }

@@ -115,7 +115,7 @@ namespace MetaPlanes.Controls
                 m_btnModes[i].Size = new Size(34, 34);
                 m_btnModes[i].Tag = i;
                 m_btnModes[i].ButtonState = (i == (int)Plane.DEFAULT_MODES[m_plane]) ? MPButton.State.Selected : MPButton.State.Normal;
-                m_btnModes[i].IsPushed = (i == (int)Plane.DEFAULT_MODES[m_plane]) ? true : false;
+                m_btnModes[i].IsPushed = (i == (int)Plane.DEFAULT_MODES[m_plane]);
                 m_btnModes[i].TabIndex = 2;
                 m_btnModes[i].Name = System.Enum.GetName(typeof(Plane.PlaneMode), i);
                 Controls.Add(m_btnModes[i]);
@@ -134,7 +134,7 @@ namespace MetaPlanes.Controls
                 m_btnAuto[i].Size = new Size(34, 34);
                 m_btnAuto[i].Tag = i;
                 m_btnAuto[i].ButtonState = (i == (int)Plane.DEFAULT_AUTO[m_plane]) ? MPButton.State.Selected : MPButton.State.Normal;
-                m_btnAuto[i].IsPushed = (i == (int)Plane.DEFAULT_AUTO[m_plane]) ? true : false;
+                m_btnAuto[i].IsPushed = (i == (int)Plane.DEFAULT_AUTO[m_plane]);
                 m_btnAuto[i].TabIndex = 2;
                 m_btnAuto[i].Name = System.Enum.GetName(typeof(Plane.PlaneAuto), i);
                 m_btnAuto[i].Visible = false;

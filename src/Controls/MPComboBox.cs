@@ -81,15 +81,12 @@ namespace MetaPlanes.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Bitmap left = m_bmpLeft;
-            Bitmap right = m_bmpRight;
-            Bitmap arrow = m_arrow;
-            int arrowX = Width - right.Width - arrow.Width;
+            int arrowX = Width - m_bmpRight.Width - m_arrow.Width;
 
             // the left picture is stretched under the text, the right one closes the box
-            g.DrawImage(left, 0, 0, arrowX, Height);
-            g.DrawImage(arrow, arrowX, 0, arrow.Width, Height);
-            g.DrawImage(right, Width - right.Width, 0, right.Width, Height);
+            g.DrawImage(m_bmpLeft, 0, 0, arrowX, Height);
+            g.DrawImage(m_arrow, arrowX, 0, m_arrow.Width, Height);
+            g.DrawImage(m_bmpRight, Width - m_bmpRight.Width, 0, m_bmpRight.Width, Height);
 
             if (m_items != null && m_selectedIndex >= 0 && m_selectedIndex < m_items.Count)
             {

@@ -77,15 +77,12 @@ namespace MetaPlanes.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Bitmap left = m_bmpLeft;
-            Bitmap right = m_bmpRight;
-            Bitmap knob = m_knob;
-            int knobX = KnobLeft(knob.Width);
-            int trackY = (Height - left.Height) / 2;
+            int knobX = KnobLeft(m_knob.Width);
+            int trackY = (Height - m_bmpLeft.Height) / 2;
 
-            g.DrawImage(left, 0, trackY, knobX + knob.Width / 2, left.Height);
-            g.DrawImage(right, knobX + knob.Width / 2, trackY, Width - knobX - knob.Width / 2, right.Height);
-            g.DrawImage(knob, knobX, (Height - knob.Height) / 2, knob.Width, knob.Height);
+            g.DrawImage(m_bmpLeft, 0, trackY, knobX + m_knob.Width / 2, m_bmpLeft.Height);
+            g.DrawImage(m_bmpRight, knobX + m_knob.Width / 2, trackY, Width - knobX - m_knob.Width / 2, m_bmpRight.Height);
+            g.DrawImage(m_knob, knobX, (Height - m_knob.Height) / 2, m_knob.Width, m_knob.Height);
         }
 
         protected override void OnMouseEnter(System.EventArgs e)
